@@ -29,7 +29,7 @@ namespace QIF2IIF
 		private ToolStripMenuItem mnPurchase;
 		private ToolStripMenuItem mnVisit;
 		private ToolStripMenuItem mnUnlock;
-		private ToolStripMenuItem toolStripMenuItem1;
+		private ToolStripMenuItem mnOptions;
 		private ToolStripMenuItem mnManageAccounts;
 		public string dateFormat;
 		
@@ -66,7 +66,7 @@ namespace QIF2IIF
             this.mnHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.mnAbout = new System.Windows.Forms.ToolStripMenuItem();
             this.mnHowUse = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnOptions = new System.Windows.Forms.ToolStripMenuItem();
             this.mnManageAccounts = new System.Windows.Forms.ToolStripMenuItem();
             this.mnPurchase = new System.Windows.Forms.ToolStripMenuItem();
             this.mnVisit = new System.Windows.Forms.ToolStripMenuItem();
@@ -186,7 +186,7 @@ namespace QIF2IIF
             this.menuStrip1.BackgroundImage = global::QIF2IIF.Properties.Resources.menubar;
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnHelp,
-            this.toolStripMenuItem1,
+            this.mnOptions,
             this.mnPurchase});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
@@ -218,14 +218,14 @@ namespace QIF2IIF
             this.mnHowUse.Text = "How To Use QIFtoIIF";
             this.mnHowUse.Click += new System.EventHandler(this.mnHowUse_Click);
             // 
-            // toolStripMenuItem1
+            // mnOptions
             // 
-            this.toolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnOptions.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnManageAccounts});
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(61, 20);
-            this.toolStripMenuItem1.Text = "Options";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.mnOptions.Name = "mnOptions";
+            this.mnOptions.Size = new System.Drawing.Size(61, 20);
+            this.mnOptions.Text = "Options";
+            this.mnOptions.Click += new System.EventHandler(this.mnOptions_Click);
             // 
             // mnManageAccounts
             // 
@@ -743,7 +743,7 @@ namespace QIF2IIF
 			ma.Show();
 		}
 		
-		void toolStripMenuItem1_Click(object sender, EventArgs e)
+		void mnOptions_Click(object sender, EventArgs e)
 		{
 			
 		}
