@@ -519,7 +519,7 @@ namespace QIF2IIF
 				StringDictionary ss = new StringDictionary();
 					
 				string[] sLines = s.Split(new String[]{"\n"},StringSplitOptions.None);
-				int prespace = 0;
+				int lineCount = 0;
 				int counter = 0;
 				
 				ss["date"] = "";
@@ -537,14 +537,14 @@ namespace QIF2IIF
 				{
 					// The first line of the file is always skipped, whatever it holds, because it
 					// is treated as the header line of the export.
-					if(prespace == 0)
+					if(lineCount == 0)
 					{
-						prespace++;
+						lineCount++;
 						continue;
 					}
 					if(myStr == "")
 					{
-						prespace++;
+						lineCount++;
 						continue;
 					}
 					
@@ -673,7 +673,7 @@ namespace QIF2IIF
 							}
 						}
 					}
-					prespace++;
+					lineCount++;
 				}
 						MessageBox.Show(counter.ToString() + " Transactions Converted","Conversion Complete");
 			
