@@ -376,7 +376,6 @@ namespace QIF2IIF
             //Create load the default quickbooks account to the combobox.
             cbQBAcct.Items.Clear();
             XmlNodeList qbaccounts = xmldoc.GetElementsByTagName("quickbooks");
-            int index = 0;
             int defaultFound = 0;
 
             for (int j = 0; j < qbaccounts[0].ChildNodes.Count; j++)
@@ -386,13 +385,11 @@ namespace QIF2IIF
                 // If several entries are marked "1", the last one wins; if none is marked, the
                 // first entry is selected. An empty list fails at SelectedIndex 0.
                 if (attribs[0].Value == "1")
-                    defaultFound = index;
+                    defaultFound = j;
 
                 // Every default flag is cleared and saved back at once, so the file holds no
                 // default until a conversion marks the chosen account again.
                 attribs[0].Value = "0";
-
-                index++;
             }
 
             cbQBAcct.SelectedIndex = defaultFound;
@@ -402,18 +399,15 @@ namespace QIF2IIF
             cbOSAcct.Items.Clear();
             XmlNodeList osaccounts = xmldoc.GetElementsByTagName("offset");
             defaultFound = 0;
-            index = 0;
 
             for (int j = 0; j < osaccounts[0].ChildNodes.Count; j++)
             {
                 cbOSAcct.Items.Add(osaccounts[0].ChildNodes[j].InnerText);
                 XmlAttributeCollection attribs = osaccounts[0].ChildNodes[j].Attributes;
                 if (attribs[0].Value == "1")
-                    defaultFound = index;
+                    defaultFound = j;
 
                 attribs[0].Value = "0";
-
-                index++;
             }
 
             cbOSAcct.SelectedIndex = defaultFound;
@@ -677,11 +671,9 @@ namespace QIF2IIF
 				}
 						MessageBox.Show(counter.ToString() + " Transactions Converted","Conversion Complete");
 			
-			string s2 = txtTarget.Text;
-							
 			try
 			{
-				StreamWriter writer = new StreamWriter(s2);
+				StreamWriter writer = new StreamWriter(txtTarget.Text);
 				writer.Write(s1);
 				writer.Close();
 			}
