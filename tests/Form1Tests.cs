@@ -19,6 +19,7 @@ namespace QIF2IIF.Tests
 		const string KeyName = "Software\\Harborline Software\\QIFtoIIF";
 		const string Record = "D1/15/2009\nT-12.50\nN101\nPCorner Store\nMGroceries\nA12 Main St\nASpringfield\nAIL 62701\nAExtra line\n^\n";
 		readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		readonly bool keyExisted = Registry.CurrentUser.OpenSubKey(KeyName) != null;
 		readonly object oldUC, oldDF;
 		
 		public Form1Tests()
@@ -37,10 +38,15 @@ namespace QIF2IIF.Tests
 		{
 			foreach(Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
 				f.Close();
-			RegistryKey rk = Registry.CurrentUser.CreateSubKey(KeyName);
-			if(oldUC == null) rk.DeleteValue("UC", false); else rk.SetValue("UC", oldUC);
-			if(oldDF == null) rk.DeleteValue("DF", false); else rk.SetValue("DF", oldDF);
-			rk.Close();
+			if(keyExisted)
+			{
+				RegistryKey rk = Registry.CurrentUser.CreateSubKey(KeyName);
+				if(oldUC == null) rk.DeleteValue("UC", false); else rk.SetValue("UC", oldUC);
+				if(oldDF == null) rk.DeleteValue("DF", false); else rk.SetValue("DF", oldDF);
+				rk.Close();
+			}
+			else
+				Registry.CurrentUser.DeleteSubKeyTree(KeyName);
 			Directory.Delete(dir, true);
 		}
 		
